@@ -1,8 +1,6 @@
 using UnityEngine;
-using GameCenterEx;
 using System.Collections;
 using System.Collections.Generic;
-using I2.Loc;
 
 #if UNITY_ANDROID
 using AndroidOnestoreStore = AndroidOnestorePlugin.AndroidOnestoreStore;

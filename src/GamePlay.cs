@@ -949,7 +949,7 @@ public partial class GamePlay : MonoBehaviour
         }
     }
 
-    void BuyFail(string response)
+    public void BuyFail(string response)
     {
         // Only one purchase-fail notice is shown at a time.
         if (null != m_BuyFailPopup)

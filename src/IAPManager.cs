@@ -146,6 +146,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         if (currentScene.name.Equals("Main"))
         {
             GamePlay.Instance.CloseScreen();
+            GamePlay.Instance.BuyFail(r.ToString());
         }
         if (currentScene.name.Contains("Map"))
         {
