@@ -225,9 +225,16 @@ public partial class GamePlay
     /// </summary>
     public void ShowTuto7(int step)
     {
+        // The step on screen stays when asked again (OnTuto73End run twice), so OnTuto73End's global
+        // Find reaches the same circle and its handler is neither lost nor doubled.
+        if (null != m_Tuto7 && m_Tuto7.name == "Tuto7-" + step)
+        {
+            return;
+        }
         if (null != m_Tuto7)
         {
             Destroy(m_Tuto7);
+            m_Tuto7 = null;
         }
         if (step == 0)
         {
@@ -235,6 +242,7 @@ public partial class GamePlay
         }
         m_Tuto7 = (GameObject)Instantiate(Resources.Load("Prefabs/Tutorial/Tuto7-" + step));
         m_Tuto7.SetParent(GameObject.Find("Popup"));
+        m_Tuto7.name = "Tuto7-" + step;
         if (step == 3)
         {
             AddClick(m_Tuto7.transform.Find("Fx-Circle-3").gameObject, "OnTuto73End");

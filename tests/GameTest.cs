@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from a new run: no objects, no saved progress, fresh ad and store stand-ins, and the
+/// Each test starts from a new run: no objects, no saved progress or cloud save, fresh ad, store, analytics and leaderboard stand-ins, and the
 /// example's scene builder answering scene loads as the host does.
 /// </summary>
 public abstract class GameTest : IDisposable
@@ -21,6 +21,10 @@ public abstract class GameTest : IDisposable
 		AdColony.Ads.TestReset();
 		GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
 		UnityEngine.Purchasing.UnityPurchasing.TestPays = false;
+		TapjoySystem.Instance.Events.Clear();
+		GamecenterMgr.Instance.Scores.Clear();
+		GamecenterMgr.Instance.Achievements.Clear();
+		System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "cloudsave.txt"));
 		SceneManager.sceneLoaded += build;
 	}
 
