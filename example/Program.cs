@@ -58,6 +58,8 @@ static class Program
 		if (sprite != null) text += " sprite=" + sprite.spriteName;
 		if (slider != null) text += " value=" + slider.value.ToString("0.00", CultureInfo.InvariantCulture);
 		if (anim != null && !string.IsNullOrEmpty(anim.clip)) text += " playing=" + anim.clip;
+		AudioSource audio = t.GetComponent<AudioSource>();
+		if (audio != null) text += audio.mute ? " muted" : " sound on";
 		Console.WriteLine(new string(' ', depth * 2) + text);
 		for (int i = 0; i < t.childCount; i++)
 		{

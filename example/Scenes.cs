@@ -107,11 +107,12 @@ public static class Scenes
 			mgr.m_strItemDesc = Array.ConvertAll(names, n => n + " (" + table + ")");
 		}
 		GameObject card = Make("ItemBuy", root);
+		UISprite image = Make("Sprite (Item)", card).AddComponent<UISprite>();
+		image.spriteName = "Item-0";
 		Add<ItemBuy>(card, "id", 3, "title", Label("Label (Title)", card, string.Empty),
-			"image", Make("Sprite (Item)", card).AddComponent<UISprite>(), "price", Label("Label (Price)", card, string.Empty),
+			"image", image, "price", Label("Label (Price)", card, string.Empty),
 			"description", Label("Label (Desc)", card, string.Empty), "piece1", Label("Label (Piece1)", card, "pc"),
 			"piece2", Label("Label (Piece2)", card, "pc"), "num1", Label("Label (Num1)", card, "1"), "num2", Label("Label (Num2)", card, "3"));
-		card.GetComponent<ItemBuy>().transform.Find("Sprite (Item)").GetComponent<UISprite>().spriteName = "Item-0";
 		Make("StageMain", root).AddComponent<StageMain>();
 	}
 

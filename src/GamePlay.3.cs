@@ -119,6 +119,7 @@ public partial class GamePlay
         StartBoss();
         UpdateCash();
         UpdateGradeProgress(0);
+        MyInfo.Instance.UpdateSound();
     }
 
     void Update()

@@ -19,6 +19,8 @@ public class StageMain : MonoBehaviour
 	private void Start()
 	{
 		this.UpdateRubs();
+		// The scene's sound sources follow the stored mute settings.
+		MyInfo.Instance.UpdateSound();
 		// ClickObjCash records a collected object by the number after the dash in its name.
 		// Without this, a collected object comes back with the scene and pays again.
 		foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())

@@ -33,7 +33,9 @@ public class MapTests : GameTest
 		Assert.True(!Muted("BGM") && Muted("Effect"));
 		Host.Reset();
 		Map();
+		Host.Frame(0f);
 		Assert.True(On("Button (BgmOn)") && !On("Button (FxOn)") && On("Button (FxOff)"));
+		Assert.True(!Muted("BGM") && Muted("Effect"));
 		Tap("Button (FxOff)");
 		Assert.Equal(0, MyInfo.Instance.IsEffSound);
 		Assert.True(!Muted("Effect") && On("Button (FxOn)"));

@@ -69,7 +69,7 @@ namespace UnityEngine
 		}
 
 		// Calls methodName on every MonoBehaviour here, private ones too; no receiver is fine.
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component c in comps.ToArray())
 				if (c is MonoBehaviour b && !b.destroyed) World.Send(b, methodName, value);

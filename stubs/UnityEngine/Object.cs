@@ -106,13 +106,12 @@ namespace UnityEngine
 			return methods[(type, name, withArg)] = withArg ? one ?? none : none ?? one;
 		}
 
-		// Calls the method; one that returns IEnumerator (e.g. `IEnumerator Start()`) runs as a coroutine, as in Unity.
+		// Calls the method by name, private ones too.
 		internal static void Send(MonoBehaviour b, string name, object arg, bool lifecycle = false)
 		{
 			MethodInfo m = Method(b.GetType(), name, arg != null);
 			if (m == null || lifecycle && m.GetParameters().Length > 0) return;
-			object r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
-			if (r is IEnumerator e) b.StartCoroutine(e);
+			m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
 		}
 		internal static void Call(MonoBehaviour b, string name) { Send(b, name, null, true); }
 
