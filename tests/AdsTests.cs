@@ -11,7 +11,6 @@ public class AdsTests : GameTest
 
 	static T Field<T>(string name) => (T)typeof(AdmobManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ads);
 
-	static bool Muted => GameObject.Find("BGM").GetComponent<AudioSource>().mute;
 
 	static GameObject Bg => GameObject.Find("Popup").transform.Find("PreShowAdsBg").gameObject;
 
@@ -22,11 +21,11 @@ public class AdsTests : GameTest
 		Ads.SetBannerShow(true);
 		BannerView banner = Field<BannerView>("bannerView");
 		string playing = null;
-		AdColony.Ads.OnOpened += ad => playing = $"{Me.IsBGSound}{Me.IsEffSound}{Muted}{banner.IsShown}";
+		AdColony.Ads.OnOpened += ad => playing = $"{Me.IsBGSound}{Me.IsEffSound}{Muted("BGM")}{banner.IsShown}";
 		Bg.SetActive(true);
 		Ads.ShowVideo(false);
 		Assert.Equal("11TrueFalse", playing);
-		Assert.Equal($"00False{true}", $"{Me.IsBGSound}{Me.IsEffSound}{Muted}{banner.IsShown}");
+		Assert.Equal($"00False{true}", $"{Me.IsBGSound}{Me.IsEffSound}{Muted("BGM")}{banner.IsShown}");
 		Assert.False(Bg.activeSelf);
 		Assert.Equal(250, Me.SaveJewel);
 		Assert.Equal("Anchor", GameObject.Find("AdsReward(Clone)").transform.parent.name);
@@ -48,7 +47,7 @@ public class AdsTests : GameTest
 		Ads.ShowVideo(false);
 		Host.Frame(0f);
 		Assert.Equal(new[] { 1, 0, 250 }, new[] { Me.IsBGSound, Me.IsEffSound, Me.SaveJewel });
-		Assert.True(Muted);
+		Assert.True(Muted("BGM"));
 		Assert.False(Bg.activeSelf);
 		Assert.NotNull(GameObject.Find("Button (NotEnoughEgg)"));
 	}

@@ -5,7 +5,6 @@ using Xunit;
 public class GameSceneTests : GameTest
 {
 	static GameObject F(string n) => GameObject.Find(n);
-	static string Text(string n) => F(n).GetComponent<UILabel>().text;
 
 	static GamePlay OutOfMoves()
 	{

@@ -42,6 +42,10 @@ public abstract class GameTest : IDisposable
 		Host.Frame(0f);
 	}
 
+	protected static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
+
+	protected static bool Muted(string name) => GameObject.Find(name).GetComponent<AudioSource>().mute;
+
 	/// <summary>Loads the game scene on a stage, with the services started as PermissionTest starts them.</summary>
 	protected static GamePlay StartMain(int stage)
 	{

@@ -12,7 +12,6 @@ public class MapTests : GameTest
 
 	static bool On(string name) => GameObject.Find(name) != null;
 
-	static bool Muted(string name) => GameObject.Find(name).GetComponent<AudioSource>().mute;
 
 	[Fact]
 	public void Option_buttons_store_flags_mute_music_or_effects_and_the_map_shows_the_stored_state()
@@ -77,7 +76,6 @@ public class MapTests : GameTest
 		return GameObject.Find(label).GetComponent<UILabel>().text;
 	}
 
-	static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
 	static string Sprite => GameObject.Find("Sprite (Item)").GetComponent<UISprite>().spriteName;
 

@@ -6,7 +6,6 @@ using Xunit;
 public class PurchaseTests : GameTest
 {
 	static readonly int[] Gems = { 250, 1200, 3000, 10000 };
-	static string Rubs() => GameObject.Find("Label (Rubs)").GetComponent<UILabel>().text;
 
 	[Fact]
 	public void Paid_gems_from_the_revive_shop_are_added_shown_with_the_result_popup_and_the_shop_closes()
@@ -21,7 +20,7 @@ public class PurchaseTests : GameTest
 			if (i > 0) gp.OnRubs();
 			Tap("Gem-" + i);
 			total += Gems[i];
-			Assert.Equal((total, total.ToString()), (MyInfo.Instance.SaveJewel, Rubs()));
+			Assert.Equal((total, total.ToString()), (MyInfo.Instance.SaveJewel, Text("Label (Rubs)")));
 			Assert.Null(GameObject.Find("Gem-0"));
 		}
 		Tap("Button (PurchaseOK)");
@@ -57,7 +56,7 @@ public class PurchaseTests : GameTest
 			IAPManager.instance.Purchase(i % 4);
 			Host.Frame(0f);
 			total += i < 4 ? Gems[i] : 0;
-			Assert.Equal((total, total.ToString(), true), (MyInfo.Instance.SaveJewel, Rubs(), shop == null));
+			Assert.Equal((total, total.ToString(), true), (MyInfo.Instance.SaveJewel, Text("Label (Rubs)"), shop == null));
 		}
 	}
 
