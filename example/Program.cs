@@ -29,6 +29,13 @@ static class Program
 	static void Tap(string name)
 	{
 		GameObject go = GameObject.Find(name);
+		BoxCollider box = go == null ? null : go.GetComponent<BoxCollider>();
+		if (box != null && !box.enabled)
+		{
+			// NGUI delivers a tap only through an enabled collider.
+			Console.WriteLine("collider off, no tap " + name);
+			return;
+		}
 		Console.WriteLine(go == null ? "no active object " + name : "tap " + name);
 		UICamera.Notify(go, "OnClick", null);
 		Host.Frame(0f);

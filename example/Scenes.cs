@@ -113,7 +113,7 @@ public static class Scenes
 			"image", image, "price", Label("Label (Price)", card, string.Empty),
 			"description", Label("Label (Desc)", card, string.Empty), "piece1", Label("Label (Piece1)", card, "pc"),
 			"piece2", Label("Label (Piece2)", card, "pc"), "num1", Label("Label (Num1)", card, "1"), "num2", Label("Label (Num2)", card, "3"));
-		Make("StageMain", root).AddComponent<StageMain>();
+		Button("Button (Rubs)", anchor, Make("StageMain", root).AddComponent<StageMain>(), "OnRubs");
 	}
 
 	static void Game(GameObject root)

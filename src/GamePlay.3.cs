@@ -178,16 +178,26 @@ public partial class GamePlay
     /// </summary>
     public void OnRubs()
     {
-        m_Screen = (GameObject)Instantiate(Resources.Load("Prefabs/Popup/Shop/Gem Shop"));
-        m_Screen.SetParent(GameObject.Find("Popup"));
+        m_Screen = OpenGemShop(this);
+    }
+
+    /// <summary>
+    /// Opens the gem shop under the scene's Popup, in the game and on the map: "Gem-0" to "Gem-3" send
+    /// OnBuyGem to the owner, "Button (CloseShop)" calls its CloseScreen.
+    /// </summary>
+    public static GameObject OpenGemShop(MonoBehaviour owner)
+    {
+        GameObject shop = (GameObject)Instantiate(Resources.Load("Prefabs/Popup/Shop/Gem Shop"));
+        shop.SetParent(GameObject.Find("Popup"));
         for (int i = 0; i < 4; i++)
         {
-            UIButtonMessage message = m_Screen.transform.Find("Gem-" + i).gameObject.AddComponent<UIButtonMessage>();
-            message.target = gameObject;
+            UIButtonMessage message = shop.transform.Find("Gem-" + i).gameObject.AddComponent<UIButtonMessage>();
+            message.target = owner.gameObject;
             message.functionName = "OnBuyGem";
         }
-        AddClick(m_Screen.transform.Find("Button (CloseShop)").gameObject, "CloseScreen");
+        shop.transform.Find("Button (CloseShop)").gameObject.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(owner, "CloseScreen"));
         MyInfo.Instance.UpdateSound();
+        return shop;
     }
 
     void OnBuyGem(GameObject button)

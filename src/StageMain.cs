@@ -63,6 +63,19 @@ public class StageMain : MonoBehaviour
 		this.UpdateRubs();
 	}
 
+	/// <summary>
+	/// Opens the gem shop, as GamePlay.OnRubs does in the game scene.
+	/// </summary>
+	public void OnRubs()
+	{
+		this.m_Screen = GamePlay.OpenGemShop(this);
+	}
+
+	private void OnBuyGem(GameObject button)
+	{
+		IAPManager.instance.Purchase(int.Parse(button.name.Split('-')[1]));
+	}
+
 	public void CloseScreen()
 	{
 		if (this.m_Screen != null)

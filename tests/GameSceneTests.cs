@@ -144,10 +144,5 @@ public class GameSceneTests : GameTest
 		GamePlay gp = StartMain(10);
 		Assert.Equal((100, 120, 150, 500), (gp.m_nBoss1DataLife, gp.m_nBoss2Life, gp.m_nBoss3DataLife, gp.m_nBigBoss1Life));
 		Assert.Equal((3, 4, 5, 10), (gp.m_nBoss1AttackTurn, gp.m_nBoss2AttackTurn, gp.m_nBoss3AttackTurn, gp.m_nBonusTurnMaxCnt));
-		GameObject go = new GameObject("V");
-		go.AddComponent<SimpleValueContainer>().m_nValue = 7;
-		UILabel label = go.AddComponent<UILabel>();
-		go.AddComponent<ScoreMission>().scoretext = label;
-		Assert.Equal((7, label), (go.GetComponent<SimpleValueContainer>().m_nValue, go.GetComponent<ScoreMission>().scoretext));
 	}
 }

@@ -33,12 +33,13 @@ public abstract class GameTest : IDisposable
 		SceneManager.sceneLoaded -= build;
 	}
 
-	/// <summary>Taps the active object of that name, as the example's `tap` does, and runs the frame.</summary>
+	/// <summary>Taps the active object of that name, as the example's `tap` does (nothing reaches it while its collider is off), and runs the frame.</summary>
 	protected static void Tap(string name)
 	{
 		GameObject go = GameObject.Find(name);
 		Assert.True(go != null, "no active object " + name);
-		UICamera.Notify(go, "OnClick", null);
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		if (box == null || box.enabled) UICamera.Notify(go, "OnClick", null);
 		Host.Frame(0f);
 	}
 

@@ -117,6 +117,8 @@ public class MapTests : GameTest
 		GameObject cash = GameObject.Find("ClickCash-3");
 		Tap("ClickCash-3");
 		int n = MyInfo.Instance.SaveJewel;
+		Tap("ClickCash-3");
+		Assert.Equal(n, MyInfo.Instance.SaveJewel);
 		Assert.InRange(n, 10, 49);
 		Assert.Equal(1, MyInfo.Instance.GetClickObjCash(3));
 		Assert.Equal(0, MyInfo.Instance.GetClickObjCash(6));

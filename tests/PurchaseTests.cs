@@ -43,7 +43,7 @@ public class PurchaseTests : GameTest
 	}
 
 	[Fact]
-	public void On_the_map_paid_purchases_add_each_products_gems_and_close_the_shop_unpaid_only_closes_it()
+	public void On_the_map_the_gem_button_opens_the_shop_paid_purchases_add_each_products_gems_and_close_it_unpaid_only_closes_it()
 	{
 		new GameObject("IAPManager").AddComponent<IAPManager>();
 		IAPManager.instance.Init();
@@ -51,13 +51,15 @@ public class PurchaseTests : GameTest
 		Host.Frame(0f);
 		for (int i = 0, total = 0; i < 5; i++)
 		{
-			GameObject shop = StageMain.instance.m_Screen = new GameObject("Shop");
+			Tap("Button (Rubs)");
 			UnityPurchasing.TestPays = i < 4;
-			IAPManager.instance.Purchase(i % 4);
-			Host.Frame(0f);
+			Tap("Gem-" + i % 4);
 			total += i < 4 ? Gems[i] : 0;
-			Assert.Equal((total, total.ToString(), true), (MyInfo.Instance.SaveJewel, Text("Label (Rubs)"), shop == null));
+			Assert.Equal((total, total.ToString(), null), (MyInfo.Instance.SaveJewel, Text("Label (Rubs)"), GameObject.Find("Gem Shop(Clone)")));
 		}
+		Tap("Button (Rubs)");
+		Tap("Button (CloseShop)");
+		Assert.Null(GameObject.Find("Gem Shop(Clone)"));
 	}
 
 	[Fact]
