@@ -366,6 +366,11 @@ public class AdmobManager : MonoBehaviour
 
     public void InitInterstitial()
     {
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
+
         interstitial = new InterstitialAd(interstitial_id);
         interstitial.OnAdLoaded += new System.EventHandler<System.EventArgs>(Interstitial_OnAdLoaded);
         interstitial.OnAdFailedToLoad += new System.EventHandler<AdFailedToLoadEventArgs>(Interstitial_OnAdFailedToLoad);
@@ -665,6 +670,7 @@ public class AdmobManager : MonoBehaviour
     public void AdClear()
     {
         bannerView.Destroy();
+        bannerView = null;
         interstitial.Destroy();
     }
 }

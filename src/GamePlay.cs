@@ -1102,7 +1102,7 @@ public partial class GamePlay : MonoBehaviour
 
             // Logs the level as one-based, the score target, the fail count and the target minus
             // the grade maximum.
-            QASystem.Instance.QADataAdd(currentLevel + 1, false, missionManager.GetMission(MissionType.Score).amount, 0 , m_nFailCnt, missionManager.GetMission(MissionType.Score).amount - m_nMaxGrade, MyInfo.Instance.GetStageFailCount(currentLevel));
+            QASystem.Instance.QADataAdd(currentLevel + 1, false, missionManager.GetMission(MissionType.Score)?.amount ?? 0, 0 , m_nFailCnt, (missionManager.GetMission(MissionType.Score)?.amount ?? 0) - m_nMaxGrade, MyInfo.Instance.GetStageFailCount(currentLevel));
 
         }
 

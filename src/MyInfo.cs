@@ -966,6 +966,7 @@ public class MyInfo : MonoBehaviour
 	public void CloseLoadingCut()
 	{
 		Destroy(m_LoadingCut);
+		m_LoadingCut = null;
 	}
 
 	/// <summary>

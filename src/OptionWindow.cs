@@ -98,7 +98,7 @@ public class OptionWindow : MonoBehaviour
 		{
 			uIEventTrigger = gameObject2.GetComponent<UIEventTrigger>();
 		}
-		if (!uIEventTrigger.onClick.Exists((EventDelegate value) => (object)value == (object)new EventDelegate(this, "OnCloseHelp")))
+		if (!uIEventTrigger.onClick.Exists((EventDelegate value) => value == new EventDelegate(this, "OnCloseHelp")))
 		{
 			uIEventTrigger.onClick.Add(new EventDelegate(this, "OnCloseHelp"));
 		}

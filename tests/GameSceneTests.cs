@@ -55,7 +55,7 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
-	public void Paid_revive_gives_10_moves_then_fail_popup_home_restores_time_and_restart_replays_counting_each_fail()
+	public void Paid_revive_gives_10_moves_then_fail_popup_home_restores_time_and_restart_replays_counting_each_fail_also_without_a_score_mission()
 	{
 		GamePlay gp = OutOfMoves();
 		MyInfo.Instance.SaveJewel = 100;
@@ -69,10 +69,11 @@ public class GameSceneTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Tap("Button (Restart)");
 		Assert.True(GamePlay.Instance != gp && F("FailPopup") == null);
+		GamePlay.Instance.missionManager.missions.Clear();
 		GamePlay.Instance.m_nMoveLeft = 0;
 		Host.Frame(0f);
 		Tap("Button (CloseMoves)");
-		Assert.Equal(2, MyInfo.Instance.GetStageFailCount(0));
+		Assert.Equal((2, 0L), (MyInfo.Instance.GetStageFailCount(0), TapjoySystem.Instance.Events[^1].Value1));
 	}
 
 	[Fact]
