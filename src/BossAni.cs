@@ -36,12 +36,12 @@ public class BossAni : MonoBehaviour
         Play("Default");
     }
 
-    public void PlayHp50AniAni()
+    public void PlayHp50Ani()
     {
         Play("Hp50");
     }
 
-    public void PlayHp10AniAni()
+    public void PlayHp10Ani()
     {
         Play("Hp10");
     }

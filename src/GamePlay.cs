@@ -52,10 +52,9 @@ public partial class GamePlay : MonoBehaviour
         GameObject goUI = GameObject.Find("Progress Bar");
         UISlider slider = goUI.GetComponent<UISlider>();
         // Fraction of the grade target reached, for example 1500 / 3000 = 0.5 puts the bar at
-        // half. Both values are cast to float, so a zero target gives infinity or NaN instead of
+        // half. The division is in float, so a zero target gives infinity or NaN instead of
         // throwing.
-        float value = (float)nScore / (float)m_nMaxGrade;
-        slider.value = value;
+        slider.value = (float)nScore / m_nMaxGrade;
     }
 
     /// <summary>
@@ -127,7 +126,7 @@ public partial class GamePlay : MonoBehaviour
 
         // Runs after the positions are recorded, because it reads the boss slots to decide which
         // bosses play their attack-ready animation.
-        IsUpdateBossDamage();
+        UpdateBossAttackReady();
 
         for (int i = 0; i < Map.maxRow; i++)
         {
@@ -229,16 +228,14 @@ public partial class GamePlay : MonoBehaviour
         // The bar is created once and reused on later calls.
         if (null == m_Boss3HpProgress)
         {
-            GameObject Boss3hpProgress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
-            Boss3hpProgress.SetParent(goHPList);
-            m_Boss3HpProgress = Boss3hpProgress;
+            m_Boss3HpProgress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
+            m_Boss3HpProgress.SetParent(goHPList);
         }
 
-        int nBossDataTotalLife = m_nBoss3DataLife;
         // Sets the colour band, for example 30 of 100 life gives 0.3, which is the orange band
         // with the Hp50 idle animation. A zero total gives NaN or infinity and falls into the
         // green band.
-        float fProgress = (float)m_nBoss3Life / (float)nBossDataTotalLife;
+        float fProgress = (float)m_nBoss3Life / m_nBoss3DataLife;
 
         if (fProgress <= 0.2f)
         {
@@ -266,7 +263,7 @@ public partial class GamePlay : MonoBehaviour
     }
 
     /// <summary>
-    /// Same flow as UpdateBoss2Life's sibling for boss 3, using boss 2's slot, counters and bar.
+    /// Same flow as UpdateBoss3Life, using boss 2's slot, counters and bar.
     /// </summary>
     public void UpdateBoss2Life(bool isnotAni = false, int isflower = 0)
     {
@@ -330,13 +327,11 @@ public partial class GamePlay : MonoBehaviour
 
         if (null == m_Boss2HpProgress)
         {
-            GameObject Boss2hpProgress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
-            Boss2hpProgress.SetParent(goHPList);
-            m_Boss2HpProgress = Boss2hpProgress;
+            m_Boss2HpProgress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
+            m_Boss2HpProgress.SetParent(goHPList);
         }
 
-        int nBossDataTotalLife = m_nBoss2DataLife;
-        float fProgress = (float)m_nBoss2Life / (float)nBossDataTotalLife;
+        float fProgress = (float)m_nBoss2Life / m_nBoss2DataLife;
 
         if (fProgress <= 0.2f)
         {
@@ -422,14 +417,12 @@ public partial class GamePlay : MonoBehaviour
 
 
 
-        int nBossDataTotalLife = m_nBoss1DataLife;
-        float fProgress = (float)m_nBoss1Life / (float)nBossDataTotalLife;
+        float fProgress = (float)m_nBoss1Life / m_nBoss1DataLife;
 
         if (null == m_BossHpProgress)
         {
-            GameObject Bosshphprogress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
-            Bosshphprogress.SetParent(goHPList);
-            m_BossHpProgress = Bosshphprogress;
+            m_BossHpProgress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
+            m_BossHpProgress.SetParent(goHPList);
         }
 
         if (fProgress <= 0.2f)
@@ -511,8 +504,7 @@ public partial class GamePlay : MonoBehaviour
         
 
 
-        int nBossDataTotalLife = m_nBigBoss1DataLife;
-        float fProgress = (float)m_nBigBoss1Life / (float)nBossDataTotalLife;
+        float fProgress = (float)m_nBigBoss1Life / m_nBigBoss1DataLife;
 
 
 
@@ -537,9 +529,8 @@ public partial class GamePlay : MonoBehaviour
 
         if (null == m_BigBossHpProgress)
         {
-            GameObject Bosshphprogress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
-            Bosshphprogress.SetParent(goHPList);
-            m_BigBossHpProgress = Bosshphprogress;
+            m_BigBossHpProgress = (GameObject)Instantiate(Resources.Load("Prefabs/Squares/BossHp-2"));
+            m_BigBossHpProgress.SetParent(goHPList);
         }
 
         // The bar colour and idle animation follow the same 0.2 and 0.6 limits as the small
@@ -637,7 +628,7 @@ public partial class GamePlay : MonoBehaviour
     /// index of the last ready boss, 0 when none is ready; when several are ready, the highest
     /// index wins.
     /// </summary>
-    int IsUpdateBossDamage()
+    int UpdateBossAttackReady()
     {
         int nCheck = 0;
 
@@ -673,11 +664,11 @@ public partial class GamePlay : MonoBehaviour
     /// the boss whose attack-ready animation was just started, so that animation is not
     /// overwritten.
     /// </summary>
-    void UPdateBossPlayDefaultAni(BossAni ani, int nType)
+    void UpdateBossPlayDefaultAni(BossAni ani, int nType)
     {
         // Because only one index comes back, only the last ready boss is protected. Other ready
         // bosses still get their idle animation.
-        int nCheck = IsUpdateBossDamage();
+        int nCheck = UpdateBossAttackReady();
 
         if (ani.name == "Boss1")
         {
@@ -689,11 +680,11 @@ public partial class GamePlay : MonoBehaviour
                 }
                 else if(nType == 2)
                 {
-                    ani.PlayHp50AniAni();
+                    ani.PlayHp50Ani();
                 }
                 else
                 {
-                    ani.PlayHp10AniAni();
+                    ani.PlayHp10Ani();
                 }
             }
         }
@@ -707,11 +698,11 @@ public partial class GamePlay : MonoBehaviour
                 }
                 else if (nType == 2)
                 {
-                    ani.PlayHp50AniAni();
+                    ani.PlayHp50Ani();
                 }
                 else
                 {
-                    ani.PlayHp10AniAni();
+                    ani.PlayHp10Ani();
                 }
             }
         }
@@ -725,11 +716,11 @@ public partial class GamePlay : MonoBehaviour
                 }
                 else if (nType == 2)
                 {
-                    ani.PlayHp50AniAni();
+                    ani.PlayHp50Ani();
                 }
                 else
                 {
-                    ani.PlayHp10AniAni();
+                    ani.PlayHp10Ani();
                 }
             }
         }
@@ -769,7 +760,7 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                UPdateBossPlayDefaultAni(ani, 1);
+                UpdateBossPlayDefaultAni(ani, 1);
             }
         }
     }
@@ -800,11 +791,11 @@ public partial class GamePlay : MonoBehaviour
         {
             if (IsCheckBigBoss)
             {
-                ani.PlayHp50AniAni();
+                ani.PlayHp50Ani();
             }
             else
             {
-                UPdateBossPlayDefaultAni(ani, 2);
+                UpdateBossPlayDefaultAni(ani, 2);
             }
         }
     }
@@ -836,11 +827,11 @@ public partial class GamePlay : MonoBehaviour
         {
             if (IsCheckBigBoss)
             {
-                ani.PlayHp10AniAni();
+                ani.PlayHp10Ani();
             }
             else
             {
-                UPdateBossPlayDefaultAni(ani, 3);
+                UpdateBossPlayDefaultAni(ani, 3);
             }
         }
     }
@@ -861,9 +852,7 @@ public partial class GamePlay : MonoBehaviour
             m_RevivalPopup = (GameObject)Instantiate(Resources.Load("Prefabs/Popup/OutOfMoves"));
             m_RevivalPopup.SetParent(goPopup);
             m_RevivalPopup.name = "OutOfMovesPopup";
-            string strLabel = string.Format("Label (Price)");
-            GameObject labelReviveInstance = GameObject.Find(strLabel);
-            labelReviveInstance.GetComponent<UILabel>().text = string.Format("x{0}", ITEM_BUY_PRICE);
+            GameObject.Find("Label (Price)").GetComponent<UILabel>().text = string.Format("x{0}", ITEM_BUY_PRICE);
 
             GameObject goCloseButton = GameObject.Find("Button (CloseMoves)");
             UIEventTrigger closetrigger = null;
