@@ -154,8 +154,7 @@ public class MyInfo : MonoBehaviour
 			// effects setting.
 			if (list[i].name.CompareTo("BGM") == 0)
 			{
-				bool bMute = (IsBGSound == 1) ? true : false;
-				list[i].mute = bMute;
+				list[i].mute = IsBGSound == 1;
 			}
 		}
 
@@ -164,8 +163,7 @@ public class MyInfo : MonoBehaviour
 		{
 			if (list2[i].name.CompareTo("BGM") != 0)
 			{
-				bool bMute = (IsEffSound == 1) ? true : false;
-				list2[i].mute = bMute;
+				list2[i].mute = IsEffSound == 1;
 			}
 		}
 		// Sets NGUI's UI sound volume to 0 when effects are muted and to 1 otherwise.
@@ -174,8 +172,7 @@ public class MyInfo : MonoBehaviour
 
 	public void InitUpdateJewel()
 	{
-		int nTemp = 0;
-		SaveJewel = nTemp;
+		SaveJewel = 0;
 	}
 
 	public void UpdateJewel( int _nJewel )
@@ -610,58 +607,50 @@ public class MyInfo : MonoBehaviour
 		// GameObject.Find returns null when no active object has this name, and GetComponent would
 		// then throw. The same applies to the lookups below.
 		GameObject go = GameObject.Find("ItemMgr");
-		ItemMgr _ItemMgr = go.GetComponent<ItemMgr>();
-		return _ItemMgr;
+		return go.GetComponent<ItemMgr>();
 	}
 
 
 	public ItemMgrKor GetItemMgrKor()
 	{
 		GameObject go = GameObject.Find("ItemMgrKor");
-		ItemMgrKor _ItemMgrKor = go.GetComponent<ItemMgrKor>();
-		return _ItemMgrKor;
+		return go.GetComponent<ItemMgrKor>();
 	}
 
 	public ItemMgrEng GetItemMgrEng()
 	{
 		GameObject go = GameObject.Find("ItemMgrEng");
-		ItemMgrEng _ItemMgrEng = go.GetComponent<ItemMgrEng>();
-		return _ItemMgrEng;
+		return go.GetComponent<ItemMgrEng>();
 	}
 
 	public ItemMgrJP GetItemMgrJP()
 	{
 		GameObject go = GameObject.Find("ItemMgrJP");
-		ItemMgrJP _ItemMgrJP = go.GetComponent<ItemMgrJP>();
-		return _ItemMgrJP;
+		return go.GetComponent<ItemMgrJP>();
 	}
 
 	public PetNameKor GetPetNameKor()
 	{
 		GameObject go = GameObject.Find("PetNameKor");
-		PetNameKor objKor = go.GetComponent<PetNameKor>();
-		return objKor;
+		return go.GetComponent<PetNameKor>();
 	}
 
 	public PetNameEng GetPetNameEng()
 	{
 		GameObject go = GameObject.Find("PetNameEng");
-		PetNameEng objSKor = go.GetComponent<PetNameEng>();
-		return objSKor;
+		return go.GetComponent<PetNameEng>();
 	}
 
 	public PetNameCH GetPetNameCH()
 	{
 		GameObject go = GameObject.Find("PetNameCH");
-		PetNameCH objKor = go.GetComponent<PetNameCH>();
-		return objKor;
+		return go.GetComponent<PetNameCH>();
 	}
 
 	public PetNameJP GetPetNameJP()
 	{
 		GameObject go = GameObject.Find("PetNameJP");
-		PetNameJP objKor = go.GetComponent<PetNameJP>();
-		return objKor;
+		return go.GetComponent<PetNameJP>();
 	}
 
 	// 획득 성과 갯수
@@ -694,16 +683,16 @@ public class MyInfo : MonoBehaviour
 		return PlayerPrefs.GetInt("AccumulateScore", 0);
 	}
 
-	public void SetStageFailCount(int nStage,int nScore)
+	public void SetStageFailCount(int nStage,int nCount)
 	{
-		string strScore = string.Format("StageFailCount{0}", nStage);
-		PlayerPrefs.SetInt(strScore, nScore);
+		string strKey = string.Format("StageFailCount{0}", nStage);
+		PlayerPrefs.SetInt(strKey, nCount);
 	}
 
 	public int GetStageFailCount(int nStage)
 	{
-		string strScore = string.Format("StageFailCount{0}", nStage);
-		return PlayerPrefs.GetInt(strScore);
+		string strKey = string.Format("StageFailCount{0}", nStage);
+		return PlayerPrefs.GetInt(strKey);
 	}
 
 	public int GetStageScore( int nStage )
@@ -724,10 +713,9 @@ public class MyInfo : MonoBehaviour
 		return PlayerPrefs.GetInt( strClear );
 	}
 
-	public void SaveClearCnt( int nType, int nCnt )
+	public void SaveClearCnt( int nStage, int nCnt )
 	{
-		// Uses the same "ClearNum" key as GetClearCnt, so nType here is a stage number.
-		string strClear = string.Format("ClearNum{0}", nType );
+		string strClear = string.Format("ClearNum{0}", nStage );
 		PlayerPrefs.SetInt(strClear, nCnt );
 	}
 
@@ -745,8 +733,7 @@ public class MyInfo : MonoBehaviour
 
 	public int GetSaveClearArea(int index)
 	{
-		int ret = PlayerPrefs.GetInt(string.Format("SaveClearArea{0}", index), 0);
-		return ret;
+		return PlayerPrefs.GetInt(string.Format("SaveClearArea{0}", index), 0);
 	}
 
 	public void SetSaveClearArea(int index, int value)
