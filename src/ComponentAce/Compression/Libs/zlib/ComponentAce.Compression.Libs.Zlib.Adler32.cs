@@ -18,67 +18,64 @@ namespace ComponentAce.Compression.Libs.zlib
 				return 1L;
 			}
 			// The low 16 bits hold the byte sum and the high 16 bits hold the sum of those sums.
-			long num = adler & 65535L;
-			long num2 = adler >> 16 & 65535L;
+			long s1 = adler & 65535L;
+			long s2 = adler >> 16 & 65535L;
 			while (len > 0)
 			{
 				// At most 5552 bytes are summed before reducing mod 65521, which keeps the running
 				// sums from overflowing between reductions.
-				int num3 = (len < 5552) ? len : 5552;
-				len -= num3;
+				int k = (len < NMAX) ? len : NMAX;
+				len -= k;
 				// Unrolled by 16. The loop below handles the remaining 1 to 15 bytes.
-				while (num3 >= 16)
+				while (k >= 16)
 				{
-					num += (long)((int)buf[index++] & 0xff);
-					num2 += num;
-					num += (long)((int)buf[index++] & 0xff);
-					num2 += num;
-					num += (long)((int)buf[index++] & 0xff);
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num += (int) buf[index++] & 0xff;
-					num2 += num;
-					num3 -= 16;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					s1 += buf[index++] & 0xff;
+					s2 += s1;
+					k -= 16;
 				}
-				if (num3 != 0)
+				if (k != 0)
 				{
-					int remaining;
 					do
 					{
-						num += (int) buf[index++] & 0xff;
-						num2 += num;
-						remaining = num3 - 1;
-						num3 = remaining;
+						s1 += buf[index++] & 0xff;
+						s2 += s1;
 					}
-					while (remaining != 0);
+					while (--k != 0);
 				}
-				num %= 65521L;
-				num2 %= 65521L;
+				s1 %= BASE;
+				s2 %= BASE;
 			}
-			return num2 << 16 | num;
+			return s2 << 16 | s1;
 		}
 	}
 }
