@@ -18,17 +18,17 @@ internal class CRSpline
 
 	public Vector3 Interp(float t)
 	{
-		int num = this.pts.Length - 3;
-		// Maps t in 0..1 over Length-3 segments. Clamping to num-1 keeps t = 1 on the last segment
-		// instead of reading past the array. With 6 points there are 3 segments, and t = 0.5 gives
-		// segment 1 at local 0.5.
-		int num2 = Mathf.Min(Mathf.FloorToInt(t * (float)num), num - 1);
-		float num3 = t * (float)num - (float)num2;
-		Vector3 vector = this.pts[num2];
-		Vector3 vector2 = this.pts[num2 + 1];
-		Vector3 vector3 = this.pts[num2 + 2];
-		Vector3 vector4 = this.pts[num2 + 3];
-		return 0.5f * ((-vector + 3f * vector2 - 3f * vector3 + vector4) * (num3 * num3 * num3) + (2f * vector - 5f * vector2 + 4f * vector3 - vector4) * (num3 * num3) + (-vector + vector3) * num3 + 2f * vector2);
+		int numSections = this.pts.Length - 3;
+		// Maps t in 0..1 over Length-3 segments. Clamping to numSections-1 keeps t = 1 on the last
+		// segment instead of reading past the array. With 6 points there are 3 segments, and t = 0.5
+		// gives segment 1 at local 0.5.
+		int section = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+		float u = t * numSections - section;
+		Vector3 a = this.pts[section];
+		Vector3 b = this.pts[section + 1];
+		Vector3 c = this.pts[section + 2];
+		Vector3 d = this.pts[section + 3];
+		return 0.5f * ((-a + 3f * b - 3f * c + d) * (u * u * u) + (2f * a - 5f * b + 4f * c - d) * (u * u) + (-a + c) * u + 2f * b);
 	}
 }
 public class AttactCurvetween : MonoBehaviour
@@ -66,20 +66,20 @@ public class AttactCurvetween : MonoBehaviour
 
 	private void Start()
 	{
-		Vector3 vector = Vector3.zero;
-		Vector3 a = finishPosition.localPosition - startPosition.localPosition;
+		Vector3 origin = Vector3.zero;
+		Vector3 target = finishPosition.localPosition - startPosition.localPosition;
 		// Control points lie a quarter and 80% of the way to the target, lifted 50 and 25 units,
 		// which bends the path into an arc.
-		Vector3 b = vector + (vector - a) * -0.25f + new Vector3(0f, 50f, 0f);
-		Vector3 b2 = vector + (vector - a) * -0.8f + new Vector3(0f, 25f, 0f);
+		Vector3 control1 = origin + (origin - target) * -0.25f + new Vector3(0f, 50f, 0f);
+		Vector3 control2 = origin + (origin - target) * -0.8f + new Vector3(0f, 25f, 0f);
 		// Start and end are each added twice so the spline passes through both. Points are
 		// relative to the start position, so the flight begins at zero.
-		this.list.Add(vector);
-		this.list.Add(vector);
-		this.list.Add(b);
-		this.list.Add(b2);
-		this.list.Add(a);
-		this.list.Add(a);
+		this.list.Add(origin);
+		this.list.Add(origin);
+		this.list.Add(control1);
+		this.list.Add(control2);
+		this.list.Add(target);
+		this.list.Add(target);
 		this.vec = new Vector3[this.list.Count];
 		for (int i = 0; i < this.list.Count; i++)
 		{

@@ -10,12 +10,8 @@ public class ClickObjCash : MonoBehaviour
 	/// </summary>
 	public void OnClickCash()
 	{
-		string[] array = base.gameObject.name.Split(new char[]
-		{
-			'-'
-		});
-		int num = int.Parse(array[1]);
-		MyInfo.Instance.SetClickObjCash(num, 1);
+		int key = int.Parse(base.gameObject.name.Split('-')[1]);
+		MyInfo.Instance.SetClickObjCash(key, 1);
 		// Disabling the collider stops a second click from granting gems again while the animation
 		// runs.
 		base.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -52,10 +48,10 @@ public class ClickObjCash : MonoBehaviour
 		GameObject ClickCashShotObj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(cashShotPrefabName));
 		ClickCashShotObj.SetParent(base.transform.parent);
 		UnityEngine.Object.Destroy(ClickCashShotObj, 1f);
-		var _ToShow = GameObject.Find("Sprite (Rubs)");
+		var rubsSprite = GameObject.Find("Sprite (Rubs)");
 		var _tweenTrans = ClickCashShotObj.AddComponent<TweenTransform>();
 		_tweenTrans.from = this.gameObject.transform;
-		_tweenTrans.to = _ToShow.transform;
+		_tweenTrans.to = rubsSprite.transform;
 		_tweenTrans.duration = 0.5f;
 		_tweenTrans.ignoreTimeScale = false;
 

@@ -12,7 +12,7 @@ public class DebugLogSystem : MonoBehaviour
     private List<string> debugList = new List<string>();
     private float btnWidth;
     private float btnHeight;
-    private new Rect debugWindowRect;
+    private Rect debugWindowRect;
     private bool showDebug;
     private static DebugLogSystem debuglogSystem = null;
     public static DebugLogSystem instance

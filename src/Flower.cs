@@ -50,14 +50,14 @@ public class Flower : MonoBehaviour
 	/// </summary>
 	public void ThreeStepFunc()
 	{
-		Animation component = this.TwoStep.GetComponent<Animation>();
+		Animation anim = this.TwoStep.GetComponent<Animation>();
 		if (this.type == "FlowerA")
 		{
-			component.Play("FlowerA");
+			anim.Play("FlowerA");
 		}
 		else if (this.type == "FlowerH")
 		{
-			component.Play("FlowerH");
+			anim.Play("FlowerH");
 		}
 	}
 
@@ -69,9 +69,9 @@ public class Flower : MonoBehaviour
 
 	public void InitBackStep()
 	{
-		Animation component = this.OneStep.GetComponent<Animation>();
+		Animation anim = this.OneStep.GetComponent<Animation>();
 		this.isbackstep = true;
 		this.backtime = 0f;
-		component.Play("Flower_downgrade");
+		anim.Play("Flower_downgrade");
 	}
 }

@@ -69,11 +69,7 @@ public class ItemBuy : MonoBehaviour
 		{
 			// Other ids keep the sprite-name prefix before the first dash and append the id, so
 			// "Item-0" with id 3 becomes "Item-3".
-			string[] array = this.image.spriteName.Split(new char[]
-			{
-				'-'
-			});
-			this.image.spriteName = array[0] + "-" + this.id;
+			this.image.spriteName = this.image.spriteName.Split('-')[0] + "-" + this.id;
 		}
 		string itemDesc = MyInfo.Instance.GetItemMgr().m_strItemDesc[this.id];
 		if (MyInfo.Instance.SaveLanguage == 0)

@@ -83,24 +83,24 @@ public class OptionWindow : MonoBehaviour
 
 	private void OnHelp()
 	{
-		GameObject gameObject = GameObject.Find("Popup");
+		GameObject goPopup = GameObject.Find("Popup");
 		this.m_HelpPopup = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Popup/HelpPopup"));
-		this.m_HelpPopup.SetParent(gameObject);
+		this.m_HelpPopup.SetParent(goPopup);
 		// The close button is found by name after the popup is created, so that exact name must
 		// exist in the active scene. A trigger is added if the button has none.
-		GameObject gameObject2 = GameObject.Find("CloseButton (Help)");
-		UIEventTrigger uIEventTrigger = null;
-		if (gameObject2.GetComponent<UIEventTrigger>() == null)
+		GameObject goCloseButton = GameObject.Find("CloseButton (Help)");
+		UIEventTrigger trigger = null;
+		if (goCloseButton.GetComponent<UIEventTrigger>() == null)
 		{
-			uIEventTrigger = gameObject2.AddComponent<UIEventTrigger>();
+			trigger = goCloseButton.AddComponent<UIEventTrigger>();
 		}
 		else
 		{
-			uIEventTrigger = gameObject2.GetComponent<UIEventTrigger>();
+			trigger = goCloseButton.GetComponent<UIEventTrigger>();
 		}
-		if (!uIEventTrigger.onClick.Exists((EventDelegate value) => value == new EventDelegate(this, "OnCloseHelp")))
+		if (!trigger.onClick.Exists(value => value == new EventDelegate(this, "OnCloseHelp")))
 		{
-			uIEventTrigger.onClick.Add(new EventDelegate(this, "OnCloseHelp"));
+			trigger.onClick.Add(new EventDelegate(this, "OnCloseHelp"));
 		}
 		MyInfo.Instance.UpdateSound();
 	}

@@ -19,33 +19,32 @@ public class OutOfMoveTime : MonoBehaviour
 
 	private void Start()
 	{
-		UILocalize component = this.label1.gameObject.GetComponent<UILocalize>();
-		UILocalize component2 = this.label2.gameObject.GetComponent<UILocalize>();
-		UILabel component3 = this.label2.GetComponent<UILabel>();
-		component.key = "Retry2";
+		UILocalize localize1 = this.label1.gameObject.GetComponent<UILocalize>();
+		UILocalize localize2 = this.label2.gameObject.GetComponent<UILocalize>();
+		localize1.key = "Retry2";
 		// Move mode offers 10 extra moves; every other mode offers 20.
 		if (LevelData.mode == Mode.moves)
 		{
 			this.movetime.text = string.Format("+{0}", 10);
-			component2.key = "NotenoughMoves";
+			localize2.key = "NotenoughMoves";
 			// Toggling each label off and on makes it pick up its new localization key. The text
 			// is formatted right after, so the localized string needs a {0} placeholder.
 			this.label1.gameObject.SetActive(false);
 			this.label1.gameObject.SetActive(true);
 			this.label2.gameObject.SetActive(false);
 			this.label2.gameObject.SetActive(true);
-			component3.text = string.Format(component3.text, 10);
+			this.label2.text = string.Format(this.label2.text, 10);
 			this.MoveSpr.gameObject.SetActive(true);
 		}
 		else
 		{
 			this.movetime.text = string.Format("+{0}", 20);
-			component2.key = "NotenoughTimes";
+			localize2.key = "NotenoughTimes";
 			this.label1.gameObject.SetActive(false);
 			this.label1.gameObject.SetActive(true);
 			this.label2.gameObject.SetActive(false);
 			this.label2.gameObject.SetActive(true);
-			component3.text = string.Format(component3.text, 20);
+			this.label2.text = string.Format(this.label2.text, 20);
 			this.TimeSpr.gameObject.SetActive(true);
 		}
 	}

@@ -55,7 +55,7 @@ public class QASystem : MonoBehaviour
             {
                 // Adding the current tick count to the file name keeps each export from
                 // overwriting the previous one.
-                string d = Application.dataPath + "/data" + System.DateTime.Now.Ticks.ToString() + ".xml";
+                string path = Application.dataPath + "/data" + System.DateTime.Now.Ticks.ToString() + ".xml";
 
                 XmlDocument doc = new XmlDocument();
 
@@ -106,7 +106,7 @@ public class QASystem : MonoBehaviour
                     root.AppendChild(StageData);
                 }
 
-                doc.Save(d);
+                doc.Save(path);
 
                 // Cleared after saving so the next export holds only new rows. The button then
                 // hides until more rows arrive.
@@ -117,7 +117,7 @@ public class QASystem : MonoBehaviour
 
     }
 
-    public void QADataAdd(int stagenum, bool isclear, int stagescore, int remainedmove, int keepgoingnum, int oversocre, int failcount)
+    public void QADataAdd(int stagenum, bool isclear, int stagescore, int remainedmove, int keepgoingnum, int overscore, int failcount)
     {
         // Sends the stage result as a Tapjoy event named "StageData" with the category "Stage"
         // plus the stage number. Clear state, score, remaining moves and continues are sent as

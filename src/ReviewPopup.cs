@@ -5,7 +5,7 @@ public class ReviewPopup : MonoBehaviour
 {
 	public GameObject go;
 
-	public ReviewPopup.ShowReviewRewardFunc callback;
+	public ShowReviewRewardFunc callback;
 
 	private const string ANDROID_REVIEW_URL = "https://play.google.com/store/apps/details?id=com.example.game";
 
@@ -17,28 +17,28 @@ public class ReviewPopup : MonoBehaviour
 	/// Returns at once when REVIEW_REWARD is 1. Every close path stores 1, so the prompt appears at
 	/// most once per saved preferences.
 	/// </summary>
-	public static void Show(GameObject parent, ReviewPopup.ShowReviewRewardFunc rewardFunc)
+	public static void Show(GameObject parent, ShowReviewRewardFunc rewardFunc)
 	{
 		if (PlayerPrefs.GetInt("REVIEW_REWARD", 0) == 1)
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/Popup/Review", typeof(GameObject)));
-		gameObject.SetParent(parent);
-		ReviewPopup reviewPopup = gameObject.AddComponent<ReviewPopup>();
-		reviewPopup.go = gameObject;
+		GameObject popup = UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/Popup/Review", typeof(GameObject)));
+		popup.SetParent(parent);
+		ReviewPopup reviewPopup = popup.AddComponent<ReviewPopup>();
+		reviewPopup.go = popup;
 		reviewPopup.callback = rewardFunc;
 		reviewPopup.SetReviewButton();
-		GameObject gameObject2 = gameObject.transform.Find("Animation/Button/Button (Cancel)").gameObject;
-		UIEventTrigger component = gameObject2.GetComponent<UIEventTrigger>();
-		component.onClick.Add(new EventDelegate(reviewPopup, "OnCloseButtonClick"));
+		GameObject goCancelButton = popup.transform.Find("Animation/Button/Button (Cancel)").gameObject;
+		UIEventTrigger trigger = goCancelButton.GetComponent<UIEventTrigger>();
+		trigger.onClick.Add(new EventDelegate(reviewPopup, "OnCloseButtonClick"));
 	}
 
 	public void SetReviewButton()
 	{
-		GameObject gameObject = go.transform.Find("Animation/Button/Button (OK)").gameObject;
-		UIEventTrigger component = gameObject.GetComponent<UIEventTrigger>();
-		component.onClick.Add(new EventDelegate(this, "OnAndroidReviewButtonClick"));
+		GameObject goOkButton = go.transform.Find("Animation/Button/Button (OK)").gameObject;
+		UIEventTrigger trigger = goOkButton.GetComponent<UIEventTrigger>();
+		trigger.onClick.Add(new EventDelegate(this, "OnAndroidReviewButtonClick"));
 	}
 
 	private void OnAndroidReviewButtonClick()

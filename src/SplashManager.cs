@@ -22,11 +22,11 @@ public class SplashManager : MonoBehaviour
 	{
 		// The coroutine waits a second before it can reach StartNext, so permission is assigned on
 		// the next line before it is used.
-		base.StartCoroutine(this.NextSecne());
+		base.StartCoroutine(this.NextScene());
 		this.permission = base.GetComponent<PermissionTest>();
 	}
 
-	private IEnumerator NextSecne()
+	private IEnumerator NextScene()
 	{
 		this.masangsplash.SetActive(true);
 		yield return new WaitForSeconds(1f);
@@ -59,8 +59,7 @@ public class SplashManager : MonoBehaviour
 	/// </summary>
 	public void OnTermsDefault()
 	{
-		GameObject gameObject = GameObject.Find("terms_default");
-		gameObject.SetActive(false);
+		GameObject.Find("terms_default").SetActive(false);
 		m_terms_checkObj.SetActive(true);
 		this.m_IsTerms = true;
 		if (this.m_IsTerms && this.m_IsPrivacy)
@@ -73,8 +72,7 @@ public class SplashManager : MonoBehaviour
 
 	public void OnPrivacyDefault()
 	{
-		GameObject gameObject = GameObject.Find("privacy_default");
-		gameObject.SetActive(false);
+		GameObject.Find("privacy_default").SetActive(false);
 		m_privacy_checkObj.SetActive(true);
 		this.m_IsPrivacy = true;
 		if (this.m_IsTerms && this.m_IsPrivacy)

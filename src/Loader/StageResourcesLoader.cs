@@ -36,7 +36,7 @@ namespace Loader
             bool isBoss = false;  //  ボスかどうかフラグ
             // Checks 15 boss stages, 59 through 899; any other stage number falls through to
             // defaultName.
-            for (int i = 0; i < (int)TOTAL_THEME_COUNT + 1; i++)  //  テーマ+boss数分
+            for (int i = 0; i < TOTAL_THEME_COUNT + 1; i++)  //  テーマ+boss数分
             {
                 int nowStep = i % 5;  //  ステップ (A~E)
                 int bossNum = bossBaseStageNum + i * 60;
